@@ -96,7 +96,7 @@ public class PlayerMovement : MonoBehaviour
                 // time counts physics steps; a footstep plays only on steps that are an exact
                 // multiple of walkingAudioDelay.
                 if (time % walkingAudioDelay == 0)
-                    FindObjectOfType<AudioManager>().Play("footstep-" + UnityEngine.Random.Range(1, numberOfWalkingClips));
+                    FindObjectOfType<AudioManager>().Play("footstep-" + UnityEngine.Random.Range(1, numberOfWalkingClips + 1));
 
 
             }
@@ -133,7 +133,7 @@ public class PlayerMovement : MonoBehaviour
                 if (Physics2D.OverlapCircle(groundCheck.position, groundRadius, groundMask))
                 {
                     if (time % walkingAudioDelay == 0)
-                        FindObjectOfType<AudioManager>().Play("footstep-" + UnityEngine.Random.Range(1, numberOfWalkingClips));
+                        FindObjectOfType<AudioManager>().Play("footstep-" + UnityEngine.Random.Range(1, numberOfWalkingClips + 1));
 
                 }
             }
