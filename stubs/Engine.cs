@@ -19,7 +19,7 @@ public static class Engine
     }
 
     // The scene names in build order, and what fills a scene when it becomes active.
-    public static string[] scenes = new string[0];
+    public static string[] scenes;
     public static Action<Scene> loaded;
     internal static List<GameObject> objects = new List<GameObject>();
     internal static List<Coroutine> coroutines = new List<Coroutine>();

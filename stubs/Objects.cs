@@ -28,18 +28,13 @@ public class Object
         return copy;
     }
 
+    // The scripts destroy game objects only.
     public static void Destroy(Object obj)
     {
-        obj.destroyed = true;
-        if (obj is GameObject gameObject)
-        {
-            Engine.objects.Remove(gameObject);
-            gameObject.components.ForEach(component => component.destroyed = true);
-        }
-        else if (obj is Component component)
-        {
-            component.gameObject.components.Remove(component);
-        }
+        GameObject gameObject = (GameObject)obj;
+        Engine.objects.Remove(gameObject);
+        gameObject.destroyed = true;
+        gameObject.components.ForEach(component => component.destroyed = true);
     }
 
     public static T FindObjectOfType<T>() where T : Object => Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);

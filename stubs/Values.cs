@@ -75,18 +75,12 @@ public static class Input
 
     public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !previous.Contains(key);
 
-    public static float GetAxis(string axisName)
-    {
-        return axisName == "Horizontal"
-            ? Axis(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D)
-            : Axis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
-    }
+    // Horizontal: LeftArrow or A, RightArrow or D; Vertical: DownArrow or S, UpArrow or W.
+    public static float GetAxis(string axisName) => axisName == "Horizontal"
+        ? Held(KeyCode.RightArrow, KeyCode.D) - Held(KeyCode.LeftArrow, KeyCode.A)
+        : Held(KeyCode.UpArrow, KeyCode.W) - Held(KeyCode.DownArrow, KeyCode.S);
 
-    static float Axis(KeyCode negative, KeyCode negativeAlt, KeyCode positive, KeyCode positiveAlt)
-    {
-        return (held.Contains(positive) || held.Contains(positiveAlt) ? 1 : 0)
-            - (held.Contains(negative) || held.Contains(negativeAlt) ? 1 : 0);
-    }
+    static int Held(KeyCode key, KeyCode other) => held.Contains(key) || held.Contains(other) ? 1 : 0;
 }
 
 public static class Debug
