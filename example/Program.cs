@@ -97,9 +97,9 @@ public static class Program
         movement.levelLoader = loader;
         movement.groundCheck = player.transform;
         movement.groundRadius = 0.55f;
-        movement.groundMask = 1 << LayerMask.NameToLayer("Ground");
-
         int ground = LayerMask.NameToLayer("Ground");
+        movement.groundMask = 1 << ground;
+
         Box("Ground", 5, -0.5f, 20, 1, ground, false);
         Box("SpeedPowerUp", 3, 0.5f, 1, 1, LayerMask.NameToLayer("PowerUp"), true).AddComponent<PowerUp>().speed = true;
         Box("JumpPowerUp", 6, 0.5f, 1, 1, LayerMask.NameToLayer("PowerUp"), true).AddComponent<PowerUp>().jump = true;
