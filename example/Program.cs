@@ -1,5 +1,4 @@
-// The host's part: loads the scenes, fills each level as its scene would hold it, and runs one frame
-// for each line of keys typed on standard input.
+// The host's part: loads the scenes, fills each level and runs a frame for each line of keys typed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,10 +19,9 @@ public static class Program
             List<KeyCode> keys = new List<KeyCode>();
             foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
-                string key = Enum.GetNames<KeyCode>().FirstOrDefault(name => name.Equals(word, StringComparison.OrdinalIgnoreCase));
-                if (key != null)
+                if (Enum.GetNames<KeyCode>().Contains(word, StringComparer.OrdinalIgnoreCase))
                 {
-                    keys.Add(Enum.Parse<KeyCode>(key));
+                    keys.Add(Enum.Parse<KeyCode>(word, true));
                 }
                 else
                 {
@@ -60,7 +58,7 @@ public static class Program
         };
     }
 
-    // The one level: ground, power-ups, a lever before a gap, stairs, lava and the door, left to right.
+    // Ground, power-ups, a lever before a gap, stairs, lava and the door, left to right.
     public static void BuildLevel()
     {
         GameObject camera = new GameObject("Main Camera");

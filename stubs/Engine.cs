@@ -1,5 +1,5 @@
-// A plain stand-in for part of the Unity engine, not the engine: the frame loop, 2D physics and
-// scene loading. Engine is the host's side, which is not Unity's API.
+// A plain stand-in for part of the Unity engine, not the engine: the frame loop and 2D physics.
+// Engine is the host's side, not Unity's API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ public static class Engine
         public double resumeAt;
     }
 
-    // The scene names in build order, and what fills a scene when it becomes active.
+    // The build list, and what fills a scene that becomes active.
     public static string[] scenes;
     public static Action<Scene> loaded;
     internal static List<GameObject> objects = new List<GameObject>();

@@ -1,5 +1,4 @@
-// A plain stand-in for part of the Unity engine, not the engine: scene loading, the TextMeshPro
-// text, and the namespaces that the scripts import.
+// A plain stand-in for part of the Unity engine, not the engine: scenes, text and namespaces.
 using System;
 
 namespace UnityEngine.SceneManagement
@@ -16,7 +15,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => LoadScene(Array.IndexOf(Engine.scenes, sceneName));
 
-        // Destroys the current scene's objects and coroutines; the host fills the new one.
+        // The host fills the new scene.
         public static void LoadScene(int sceneBuildIndex)
         {
             foreach (GameObject gameObject in Engine.objects.ToArray())

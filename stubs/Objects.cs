@@ -1,5 +1,4 @@
-// A plain stand-in for part of the Unity engine, not the engine: the objects, components and
-// behaviours that the scripts call, and only those members.
+// A plain stand-in for part of the Unity engine, not the engine: objects and components.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +12,7 @@ public class Object
 
     public static implicit operator bool(Object obj) => (object)obj != null && !obj.destroyed;
 
-    // Copies the object with its components and their field values; the copy is active.
+    // Copies the object with its components; the copy is active.
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         GameObject copy = new GameObject(original.name + "(Clone)") { layer = original.layer };

@@ -1,5 +1,4 @@
-// A plain stand-in for part of the Unity engine, not the engine: vectors, random numbers, time,
-// keyboard input, logging, layers and the inspector attributes that the scripts use.
+// A plain stand-in for part of the Unity engine, not the engine: values, time, input and layers.
 using System;
 using System.Collections.Generic;
 
