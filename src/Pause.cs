@@ -30,12 +30,14 @@ public class Pause : MonoBehaviour
 
     public void Resume ()
     {
-        // Only clears the flag; Update hides the menu on the next frame.
+        // Update hides the menu on the next frame.
         PlayerMovement.pause = false;
+        Time.timeScale = 1;
     }
     
     public void Menu()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Menu");
     }
     public void Restart()

@@ -71,6 +71,7 @@ public class PlayerMovement : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.Escape))
         {
             pause = !pause;
+            Time.timeScale = pause ? 0 : 1;
         }
         // Below y = 4 the camera eases toward y = 0; above it, it follows the player's height.
         float distance = -cam.position.y;

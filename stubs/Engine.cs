@@ -33,8 +33,11 @@ public static class Engine
         time += Time.deltaTime;
         Send(objects, "Awake", b => !b.awoken && (b.awoken = true));
         Send(objects, "Start", b => !b.started && (b.started = true));
-        Send(objects, "FixedUpdate", b => true);
-        Physics2D.Simulate();
+        if (Time.timeScale > 0)
+        {
+            Send(objects, "FixedUpdate", b => true);
+            Physics2D.Simulate();
+        }
         Send(objects, "Update", b => true);
         foreach (Coroutine coroutine in coroutines.ToArray())
         {

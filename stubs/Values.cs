@@ -59,7 +59,9 @@ public static class Random
 
 public static class Time
 {
-    public static float deltaTime => 0.02f;
+    public static float timeScale = 1;
+
+    public static float deltaTime => 0.02f * timeScale;
 }
 
 public enum KeyCode

@@ -179,17 +179,20 @@ public class JobTests
         Pause pause = Object.FindObjectOfType<Pause>();
         Run(1);
         Run(1, KeyCode.Escape);
-        Run(1);
+        Run(10, KeyCode.RightArrow);
         Assert.True(pause.pauseMenu.activeSelf);
         Assert.False(pause.hideUiInPause[0].activeSelf);
+        Assert.Equal(0, Position.x);
         pause.Resume();
-        Run(1);
+        Run(1, KeyCode.RightArrow);
         Assert.False(pause.pauseMenu.activeSelf);
+        Assert.True(Position.x > 0);
         Put(5, 0.5f);
         pause.Restart();
         AssertRespawned();
+        Run(1, KeyCode.Escape);
         pause.Menu();
-        Assert.Equal("Menu", Scene);
+        Assert.Equal((1f, "Menu"), (Time.timeScale, Scene));
     }
 
     [Fact]
