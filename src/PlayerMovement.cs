@@ -33,6 +33,7 @@ public class PlayerMovement : MonoBehaviour
     private bool isOnStairs;
     bool stopMoving;
     private float time;
+    private float footstepTime;
     Animator animator;
 
     // Start is called before the first frame update
@@ -87,17 +88,20 @@ public class PlayerMovement : MonoBehaviour
 
         if (isOnStairs)
         {
-            float verticalMovement = Input.GetAxis("Vertical") * stairsSpeed * Time.deltaTime;
+            float verticalMovement = Input.GetAxis("Vertical") * stairsSpeed * Time.fixedDeltaTime;
             if (verticalMovement != 0)
             {
                 rb.velocity = new Vector3(rb.velocity.x, verticalMovement, 0);
                 // Gravity is turned off while climbing so the player stays on the stairs; jumping
                 // or leaving the stairs turns it back on.
                 rb.gravityScale = 0;
-                // time counts physics steps; a footstep plays only on steps that are an exact
+                // time counts physics steps; a footstep plays once on steps that are an exact
                 // multiple of walkingAudioDelay.
-                if (time % walkingAudioDelay == 0)
+                if (time % walkingAudioDelay == 0 && time != footstepTime)
+                {
+                    footstepTime = time;
                     FindObjectOfType<AudioManager>().Play("footstep-" + UnityEngine.Random.Range(1, numberOfWalkingClips + 1));
+                }
 
 
             }

@@ -117,7 +117,7 @@ public static class Physics2D
     // a solid box lands on its top; trigger boxes that it starts or stops overlapping are told.
     internal static void Simulate()
     {
-        float dt = Time.deltaTime;
+        float dt = Time.fixedDeltaTime;
         foreach (Rigidbody2D body in Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToArray())
         {
             body.velocity = new Vector2(body.velocity.x + body.force.x * dt / body.mass,

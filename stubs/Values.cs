@@ -62,6 +62,8 @@ public static class Time
     public static float timeScale = 1;
 
     public static float deltaTime => 0.02f * timeScale;
+
+    public static float fixedDeltaTime => 0.02f;
 }
 
 public enum KeyCode
