@@ -61,7 +61,7 @@ public static class Time
 {
     public static float timeScale = 1;
 
-    public static float deltaTime => 0.02f * timeScale;
+    public static float deltaTime => fixedDeltaTime * timeScale;
 
     public static float fixedDeltaTime => 0.02f;
 }
