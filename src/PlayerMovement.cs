@@ -83,7 +83,7 @@ public class PlayerMovement : MonoBehaviour
         // Moves a fraction of the gap each frame, so the camera lags and eases in horizontally;
         // vertically it closes twice as fast.
         cam.position += new Vector3(transform.position.x - cam.position.x,0, 0) * Time.deltaTime;
-        cam.position += new Vector3(0,distance,0) * (2) * Time.deltaTime;
+        cam.position += new Vector3(0,distance,0) * 2 * Time.deltaTime;
 
 
         if (isOnStairs)
