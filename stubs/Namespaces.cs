@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => LoadScene(Array.IndexOf(Engine.scenes, sceneName));
 
-        // The host fills the new scene.
         public static void LoadScene(int sceneBuildIndex)
         {
             foreach (GameObject gameObject in Engine.objects.ToArray())

@@ -18,6 +18,7 @@ public class JobTests
     {
         System.Console.SetOut(output);
         Program.Host();
+        Time.timeScale = 1;
         LevelManager.level = 1;
         SceneManager.LoadScene("Level_1");
         player = Object.FindObjectOfType<PlayerMovement>();
